@@ -105,10 +105,9 @@ namespace FewerMinorFactionParties
             }
             catch (Exception e)
             {
-                Exception innerException = e.InnerException;
                 // InnerException may be null; the null-conditional then adds an empty string after
                 // the outer message.
-                MessageBox.Show("Error patching:\n" + e.Message + "\n\n" + innerException?.Message);
+                MessageBox.Show("Error patching:\n" + e.Message + "\n\n" + e.InnerException?.Message);
             }
         }
     }
