@@ -93,7 +93,7 @@ namespace FewerMinorFactionParties
     {
         protected override void OnBeforeInitialModuleScreenSetAsRoot()
         {
-            InformationManager.DisplayMessage(new InformationMessage("Fewer Minor Faction Parties", Color.FromUint(4282569842U)));
+            InformationManager.DisplayMessage(new InformationMessage("Fewer Minor Faction Parties", Color.FromUint(0xFF42D472)));
         }
 
         protected override void OnSubModuleLoad()
