@@ -54,10 +54,9 @@ namespace FewerMinorFactionParties
                     {
                         for (int i = 0; i < spawnCount; i++)
                         {
-                            // j is i modulo 4, so with at most three spawns the suffixes are 0, 1,
+                            // The suffix is i modulo 4, so with at most three spawns it is 0, 1,
                             // 2, e.g. "spc_<clan id>_leader_0".
-                            Math.DivRem(i, 4, out int j);
-                            string templateString = "spc_" + faction.StringId.ToLower() + "_leader_" + j;
+                            string templateString = "spc_" + faction.StringId.ToLower() + "_leader_" + i % 4;
                             CharacterObject characterObject = Game.Current.ObjectManager.GetObject<CharacterObject>(templateString);
                             // A clan without a matching template object gets no hero for that
                             // index, so fewer than three may be created.
